@@ -16,16 +16,16 @@ namespace UnityEngine
         /// <summary>False for null and for a destroyed object, as in Unity.</summary>
         public static implicit operator bool(Object exists) => !(exists is null) && !exists.destroyed;
 
-        /// <summary>Copies the hierarchy of original, names, active states and local placement, under parent.</summary>
+        /// <summary>Copies the hierarchy of original, names, active states and local placement, under parent; as in Unity, the copy's own name ends in "(Clone)".</summary>
         public static GameObject Instantiate(GameObject original, Transform parent)
         {
-            var copy = new GameObject(original.name);
+            var copy = new GameObject(original.name + "(Clone)");
             copy.SetActive(original.activeSelf);
             copy.transform.localPosition = original.transform.localPosition;
             copy.transform.localScale = original.transform.localScale;
             copy.transform.localEulerAngles = original.transform.localEulerAngles;
             foreach (var child in original.transform.children)
-                Instantiate(child.gameObject, copy.transform);
+                Instantiate(child.gameObject, copy.transform).name = child.name;
             copy.transform.parent = parent;
             return copy;
         }

@@ -73,6 +73,8 @@ namespace DynamicSkins
                     continue;
                 }
                 var part = UnityEngine.Object.Instantiate(prefab, bone);
+                // The copy is named "<prefab>(Clone)"; its DynamicBone root is found by the prefab's name.
+                part.name = prefab.name;
                 AddDynamicBone(part, modification.dynamicBoneData);
                 parts.Add(part);
             }
