@@ -625,7 +625,7 @@ namespace MisakiRocket
 
         private static void TryAddComponent<T>(GameObject obj) where T : Component
         {
-            if (obj && !(UnityEngine.Object)obj.GetComponent<T>())
+            if (obj && !obj.GetComponent<T>())
                 obj.AddComponent<T>();
         }
 
