@@ -157,8 +157,6 @@ namespace UnityEngine
         public Mesh sharedMesh { get; set; }
     }
 
-    public sealed class Light : Behaviour { }
-
     public class ScriptableObject : Object
     {
         public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();

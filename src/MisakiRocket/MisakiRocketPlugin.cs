@@ -218,7 +218,6 @@ namespace MisakiRocket
                 // Inactive children are included, so renderers that start disabled can still be
                 // found by name.
                 var renderers = gameObject.GetComponentsInChildren<Renderer>(true);
-                var lights = gameObject.GetComponentsInChildren<Light>(true);
                 // The SkinDef and its params are new objects for each call. The params are linked
                 // to the skin before any section fills them.
                 var skin = ScriptableObject.CreateInstance<SkinDef>();
@@ -430,7 +429,6 @@ namespace MisakiRocket
                 }
 
                 var renderers = gameObject.GetComponentsInChildren<Renderer>(true);
-                var lights = gameObject.GetComponentsInChildren<Light>(true);
                 var skin = ScriptableObject.CreateInstance<SkinDef>();
                 var skinParams = ScriptableObject.CreateInstance<SkinDefParams>();
                 skin.skinDefParams = skinParams;
